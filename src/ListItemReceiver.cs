@@ -1,10 +1,7 @@
 using System;
 using System.Security.Permissions;
 using Microsoft.SharePoint;
-using Microsoft.SharePoint.Security;
-using Microsoft.SharePoint.Workflow;
 using System.Diagnostics;
-using Microsoft.SharePoint.Administration;
 
 namespace BridaZa.Demo.WSSV3
 {
