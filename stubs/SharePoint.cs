@@ -1,4 +1,4 @@
-// Stand-in for SharePoint's object model (the host, not rebuilt here): only what src/ calls.
+// Stand-in for SharePoint's object model, the host: only what src/ calls.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -34,7 +34,6 @@ namespace Microsoft.SharePoint
         public SPFieldCollection Fields = new SPFieldCollection();
     }
 
-    // Column name -> required.
     public class SPFieldCollection : Dictionary<string, bool>
     {
         public void Add(string name, SPFieldType type, bool required)

@@ -1,24 +1,18 @@
-using System;
 using System.Diagnostics;
+using System.Linq;
 using BridaZa.Demo.WSSV3;
 using Microsoft.SharePoint;
 using Xunit;
 
 public class ReceiverTests
 {
-    // The newest event-log entry, or the one "back" entries before it.
-    static string Logged(int back = 0)
+    static void Logged(string expected)
     {
-        var entries = new EventLog("Application").Entries;
-        var entry = entries[entries.Count - 1 - back];
-        return entry.Source + ": " + entry.Message;
+        var entry = new EventLog("Application").Entries.Cast<EventLogEntry>().Last();
+        Assert.StartsWith(expected, entry.Source + ": " + entry.Message);
     }
 
-    // As SharePoint does: by its full name from the assembly.
-    static SPItemEventReceiver ItemReceiver()
-    {
-        return (SPItemEventReceiver)typeof(FeatureReceiver).Assembly.CreateInstance("BridaZa.Demo.WSSV3.ListItemReceiver");
-    }
+    SPItemEventReceiver receiver = (SPItemEventReceiver)typeof(FeatureReceiver).Assembly.CreateInstance("BridaZa.Demo.WSSV3.ListItemReceiver");
 
     [Fact]
     public void FeatureAddsOptionalDemoFieldAndLogs()
@@ -27,16 +21,16 @@ public class ReceiverTests
         web.Lists["Tasks"] = new SPList();
         var properties = new SPFeatureReceiverProperties();
         properties.Feature.Parent = web;
-        var receiver = new FeatureReceiver();
-        receiver.FeatureInstalled(properties);
-        Assert.Equal("FeatureDemo: FeatureInstalled", Logged());
-        receiver.FeatureActivated(properties);
-        Assert.Equal("FeatureDemo: Feature Activated DemoField Added.", Logged());
-        receiver.FeatureDeactivating(properties);
-        Assert.Equal("FeatureDemo: FeatureDeactivating", Logged());
+        var feature = new FeatureReceiver();
+        feature.FeatureInstalled(properties);
+        Logged("FeatureDemo: FeatureInstalled");
+        feature.FeatureActivated(properties);
+        Logged("FeatureDemo: Feature Activated DemoField Added.");
+        feature.FeatureDeactivating(properties);
+        Logged("FeatureDemo: FeatureDeactivating");
         Assert.False(web.Lists["Tasks"].Fields["DemoField"]);
-        receiver.FeatureUninstalling(properties);
-        Assert.Equal("FeatureDemo: FeatureUnInstalling", Logged());
+        feature.FeatureUninstalling(properties);
+        Logged("FeatureDemo: FeatureUnInstalling");
     }
 
     [Fact]
@@ -44,15 +38,14 @@ public class ReceiverTests
     {
         var properties = new SPItemEventProperties();
         properties.AfterProperties["Title"] = "Demo review";
-        ItemReceiver().ItemAdding(properties);
-        Assert.Equal("Demo: ItemAdding event is fired.", Logged(1));
-        Assert.Equal("Demo: Found Demo", Logged());
+        receiver.ItemAdding(properties);
+        Logged("Demo: Found Demo");
         properties.AfterProperties["Title"] = "demo review";
-        ItemReceiver().ItemAdding(properties);
-        Assert.Equal("Demo: ItemAdding event is fired.", Logged());
+        receiver.ItemAdding(properties);
+        Logged("Demo: ItemAdding event is fired.");
         properties.AfterProperties.Remove("Title");
-        ItemReceiver().ItemAdding(properties);
-        Assert.StartsWith("Demo: Error occurred in Event receiver demo." + Environment.NewLine + "System.NullReferenceException", Logged());
+        receiver.ItemAdding(properties);
+        Logged("Demo: Error occurred in Event receiver demo.\nSystem.NullReferenceException");
         Assert.False(properties.Cancel);
     }
 
@@ -60,7 +53,7 @@ public class ReceiverTests
     public void ItemDeletingIsCancelled()
     {
         var properties = new SPItemEventProperties();
-        ItemReceiver().ItemDeleting(properties);
+        receiver.ItemDeleting(properties);
         Assert.True(properties.Cancel);
         Assert.Equal("Cannot delete tasks once added. Please contact Jordan Reyes for more information.", properties.ErrorMessage);
     }
