@@ -29,10 +29,7 @@ class Program
             item.AfterProperties["Title"] = title == "" ? null : title;
             itemReceivers["ItemAdding"].ItemAdding(item);
             itemReceivers["ItemDeleting"].ItemDeleting(item);
-            if (item.Cancel)
-            {
-                Console.WriteLine(item.ErrorMessage);
-            }
+            if (item.Cancel) Console.WriteLine(item.ErrorMessage);
         }
         featureReceiver.FeatureDeactivating(properties);
         featureReceiver.FeatureUninstalling(properties);

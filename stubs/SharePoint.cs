@@ -1,4 +1,4 @@
-// Stand-in for SharePoint's object model, the host: only what src/ calls.
+// Stand-in for SharePoint, the host: only what src/ calls.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -36,10 +36,7 @@ namespace Microsoft.SharePoint
 
     public class SPFieldCollection : Dictionary<string, bool>
     {
-        public void Add(string name, SPFieldType type, bool required)
-        {
-            Add(name, required);
-        }
+        public void Add(string name, SPFieldType type, bool required) => Add(name, required);
     }
 
     public class SPItemEventReceiver
