@@ -14,7 +14,8 @@ namespace BridaZa.Demo.WSSV3
                   // The list is looked up by its title, so the site must have a list titled
                   // "Tasks". The column is added as optional, so existing tasks stay valid without
                   // a value.
-                  web.Lists["Tasks"].Fields.Add("DemoField",SPFieldType.Text,false);
+                  if (!web.Lists["Tasks"].Fields.ContainsField("DemoField"))
+                        web.Lists["Tasks"].Fields.Add("DemoField",SPFieldType.Text,false);
                   // If the "FeatureDemo" event source is not registered, WriteEntry tries to
                   // create it, which needs administrative rights.
                   EventLog.WriteEntry("FeatureDemo", "Feature Activated DemoField Added."); 
@@ -28,12 +29,12 @@ namespace BridaZa.Demo.WSSV3
             }
             public override void FeatureInstalled(SPFeatureReceiverProperties properties)
             {
-                  SPWeb web = (SPWeb)properties.Feature.Parent;
+                  SPWeb web = (SPWeb)properties.Feature?.Parent;
                   EventLog.WriteEntry("FeatureDemo", "FeatureInstalled"); 
             }
             public override void FeatureUninstalling(SPFeatureReceiverProperties properties)
             {
-                  SPWeb web = (SPWeb)properties.Feature.Parent;
+                  SPWeb web = (SPWeb)properties.Feature?.Parent;
                   EventLog.WriteEntry("FeatureDemo", "FeatureUnInstalling"); 
             }
       }

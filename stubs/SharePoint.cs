@@ -37,6 +37,7 @@ namespace Microsoft.SharePoint
     public class SPFieldCollection : Dictionary<string, bool>
     {
         public void Add(string name, SPFieldType type, bool required) => Add(name, required);
+        public bool ContainsField(string name) => ContainsKey(name);
     }
 
     public class SPItemEventReceiver

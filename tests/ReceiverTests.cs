@@ -21,15 +21,17 @@ public class ReceiverTests
         web.Lists["Tasks"] = new SPList();
         var properties = new SPFeatureReceiverProperties();
         properties.Feature.Parent = web;
+        var farm = new SPFeatureReceiverProperties { Feature = null };
         var feature = new FeatureReceiver();
-        feature.FeatureInstalled(properties);
+        feature.FeatureInstalled(farm);
         Logged("FeatureDemo: FeatureInstalled");
         feature.FeatureActivated(properties);
         Logged("FeatureDemo: Feature Activated DemoField Added.");
         feature.FeatureDeactivating(properties);
         Logged("FeatureDemo: FeatureDeactivating");
+        feature.FeatureActivated(properties);
         Assert.False(web.Lists["Tasks"].Fields["DemoField"]);
-        feature.FeatureUninstalling(properties);
+        feature.FeatureUninstalling(farm);
         Logged("FeatureDemo: FeatureUnInstalling");
     }
 
