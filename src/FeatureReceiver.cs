@@ -22,19 +22,16 @@ namespace BridaZa.Demo.WSSV3
             }
             public override void FeatureDeactivating(SPFeatureReceiverProperties properties)
             {
-                  SPWeb web = (SPWeb)properties.Feature.Parent;
                   // Nothing here removes DemoField, so the column stays after deactivation.
                   EventLog.WriteEntry("FeatureDemo", "FeatureDeactivating"); 
                   
             }
             public override void FeatureInstalled(SPFeatureReceiverProperties properties)
             {
-                  SPWeb web = (SPWeb)properties.Feature?.Parent;
                   EventLog.WriteEntry("FeatureDemo", "FeatureInstalled"); 
             }
             public override void FeatureUninstalling(SPFeatureReceiverProperties properties)
             {
-                  SPWeb web = (SPWeb)properties.Feature?.Parent;
                   EventLog.WriteEntry("FeatureDemo", "FeatureUnInstalling"); 
             }
       }
